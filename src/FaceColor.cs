@@ -1,0 +1,6 @@
+public enum FaceColor
+{
+    Orange,
+    Blue,
+    Current
+}

@@ -1,0 +1,9 @@
+public enum FaceState
+{
+    Normal,
+    Bomb,
+    Arrow,
+    Nook,
+    Cross,
+    None
+}

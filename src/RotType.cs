@@ -1,0 +1,6 @@
+public enum RotType
+{
+    Right,
+    Forward,
+    Up
+}
