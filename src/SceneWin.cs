@@ -15,10 +15,9 @@ public class SceneWin : MonoBehaviour
     void Start() {
         // Blocks input until the next scene's fade-out reopens it.
         Data.isOpen = false;
-        // Removing while i advances skips every other item, so this does not leave just the first
-        // entry.
-        for(int i = 1; i < SoundMgr.Instance.blendList.Count; i++) {
-            SoundMgr.Instance.blendList.Remove(SoundMgr.Instance.blendList[i]);
+        // Drops every queued sound but the first.
+        for(int i = SoundMgr.Instance.blendList.Count - 1; i >= 1; i--) {
+            SoundMgr.Instance.blendList.RemoveAt(i);
         }
         panelBG = transform.Find("panelBG").GetComponent<UISprite>();
         PlayCameraAnima();

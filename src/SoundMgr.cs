@@ -18,8 +18,7 @@ public class SoundMgr : MonoBehaviour {
 
     void Awake() {
         Instance = this;
-        // This call's return value is dropped, so the coroutine body never runs here.
-        PlayModelRotAudio (4, 0.15f);
+        StartCoroutine(PlayModelRotAudio (4, 0.15f));
         StartCoroutine(PlayBGMAudio());
         MuteCtrl(PlayerPrefs.GetInt("Voice", 0));                      // 设置静音
     }

@@ -88,6 +88,9 @@ public class UIFinger: MonoBehaviour
 		panelBG.GetComponent<Collider>().enabled = false;
 		canClick = false;
 		isStop = true;
+		Data.FingerAnim = 1;
+		PlayerPrefs.SetInt("IsFinger", 1);
+		PlayerPrefs.Save();
 		StartCoroutine(ClosePanel());
     }
 

@@ -227,8 +227,7 @@ public class UIMrg : MonoBehaviour
         // Applies the hover highlight to the new mode's sprites right away, since the pointer is
         // still over the button.
         OnHoverMouse(null, true);
-        // mouseState is not written to the "Mouse" key here, so this save does not persist the
-        // mode change.
+        PlayerPrefs.SetInt("Mouse", mouseState);
         PlayerPrefs.Save();
     }
 
