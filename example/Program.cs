@@ -49,7 +49,8 @@ static class Program
                     Widget(space > 0 ? arg.Substring(0, space) : arg, listener => listener.onHover?.Invoke(listener.gameObject, on));
                     break;
                 case "wait":
-                    Engine.Run(float.Parse(arg));
+                    if (float.TryParse(arg, out float seconds)) Engine.Run(seconds);
+                    else Console.WriteLine("wait SECONDS");
                     break;
                 case "show":
                     Show.Print();

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-static class Scenes
+public static class Scenes
 {
     /// <summary>The moving models and the buttons whose pose and colour `show` prints, by name.</summary>
     public static readonly List<string> Models = new List<string>(), Buttons = new List<string>();
@@ -60,9 +60,13 @@ static class Scenes
         mrg.exitBtn = Sprite("exitBtn", option, true).gameObject;
         mrg.admin = Sprite("admin", option, true);
         GameObject levels = Make("levels", option.transform);
-        for (int i = 1; i <= 50; i++) mrg.levelIcon.Add(Sprite(i.ToString(), levels, true));
+        for (int i = 1; i <= 50; i++)
+        {
+            mrg.levelIcon.Add(Sprite(i.ToString(), levels, true));
+            mrg.levelIcon[i - 1].GetComponent<Collider>().enabled = false;
+        }
         option.SetActive(false);
-        mrg.bombGroup = Make("bombGroup", ui.transform);
+        mrg.bombGroup = Make("bombGroup", ui.transform, 3, 5);
         mrg.num1 = Make("num1", mrg.bombGroup.transform).AddComponent<MeshRenderer>();
         mrg.num2 = Make("num2", mrg.bombGroup.transform).AddComponent<MeshRenderer>();
         mrg.changeClick = Make("changeClick", ui.transform);
@@ -144,7 +148,7 @@ static class Scenes
         Face(c, "bottom", FaceState.None);
     }
 
-    static Transform Box(Transform parent, string name, float x)
+    public static Transform Box(Transform parent, string name, float x)
     {
         GameObject box = Make(name, parent, x);
         box.AddComponent<BoxMrg>().destroySelf = true;
@@ -152,7 +156,7 @@ static class Scenes
     }
 
     /// <summary>A face: its outward normal is its local right axis. Returns its number.</summary>
-    static Num Face(Transform box, string side, FaceState state, bool open = false, FaceColor color = FaceColor.Orange)
+    public static Num Face(Transform box, string side, FaceState state, bool open = false, FaceColor color = FaceColor.Orange)
     {
         int i = Array.IndexOf(Sides, side);
         GameObject go = Make(side, box, SidePos[i].x, SidePos[i].y, SidePos[i].z);

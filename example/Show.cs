@@ -18,7 +18,7 @@ static class Show
         return best;
     }
 
-    static string V(Vector3 v) { return string.Format("({0:0.##}, {1:0.##}, {2:0.##})", v.x + 0f, v.y + 0f, v.z + 0f); }
+    static string V(Vector3 v) { return string.Format("({0}, {1}, {2})", Math.Round(v.x, 2) + 0.0, Math.Round(v.y, 2) + 0.0, Math.Round(v.z, 2) + 0.0); }
 
     static string Light(string name, Light light)
     {
@@ -28,9 +28,9 @@ static class Show
     public static void Print()
     {
         Console.WriteLine("level {0} current={1} highest={2}", SceneManager.GetActiveScene().buildIndex, Data.currentLevel, Data.hightLevel);
-        Console.WriteLine("flags isOpen={0} mouseDisable={1} mode={2} isFree={3} isWin={4} isFail={5}",
-            Data.isOpen, Data.mouseDisable, Data.ClickMode ? "left" : "right", Data.isFree, Data.isWin, Data.isFail);
         UIMrg ui = UIMrg.Instance;
+        Console.WriteLine("flags isOpen={0} mouseDisable={1} mode={2} icon={3} isFree={4} isWin={5} isFail={6}", Data.isOpen, Data.mouseDisable,
+            Data.ClickMode ? "left" : "right", ui != null && ui.clickLeft.gameObject.activeSelf ? "left" : "right", Data.isFree, Data.isWin, Data.isFail);
         if (ui != null)
         {
             int dots = ui.grid.GetComponentsInChildren<UISprite>().Count(d => d.transform.localScale.x > 0.001f);
@@ -79,12 +79,19 @@ static class Show
             if (ui.AwakeCut != null) up.Add("cover");
             if (ui.optionGroup.activeSelf) up.Add("settings");
             if (ui.uiFinger != null && ui.uiFinger.activeSelf) up.Add("finger");
-            foreach (string overlay in new[] { "UICourse", "SceneWin", "SceneFail", "SceneCut" })
+            if (ui.dotBG.activeSelf) up.Add("dotBG");
+            foreach (string overlay in new[] { "UICourse", "UITip1", "UITip2", "SceneWin", "SceneFail", "SceneCut", "spread" })
                 if (Program.Find(overlay + "(Clone)") != null) up.Add(overlay);
             Console.WriteLine("overlays " + (up.Count == 0 ? "none" : string.Join(" ", up)));
+            Console.WriteLine("panel alpha {0:0.##} bombGroup y {1:0.#} changeClick y {2:0.#}", ui.optionGroup.GetComponent<UIPanel>().alpha,
+                ui.bombGroup.transform.localPosition.y, ui.changeClick.transform.localPosition.y);
+            if (ui.optionGroup.activeSelf)
+                Console.WriteLine("icons " + string.Concat(ui.levelIcon.Select(i => i.alpha == 1f ? '*' : i.GetComponent<Collider>().enabled ? 'o' : '.')));
             string mode = ui.mouseBtn.transform.Find("mode1").gameObject.activeSelf ? "mode1" : "mode2";
-            Console.WriteLine("voice {0} mouse {1} alpha {2:0.###} (mouseState {3})", ui.voiceBtn.GetComponent<UISprite>().spriteName,
-                mode, ui.mouseBtn.transform.Find(mode + "/mouse").GetComponent<UISprite>().alpha, ui.mouseState);
+            SoundMgr sound = SoundMgr.Instance;
+            Console.WriteLine("voice {0} music {1} effects {2} mouse {3} alpha {4:0.###} (mouseState {5}){6}", ui.voiceBtn.GetComponent<UISprite>().spriteName,
+                sound.bgm.mute ? "off" : "on", sound.isMute ? "off" : "on", mode, ui.mouseBtn.transform.Find(mode + "/mouse").GetComponent<UISprite>().alpha,
+                ui.mouseState, sound.winSource != null ? string.Format(" win volume {0:0.##}", sound.winSource.volume) : "");
         }
         Console.WriteLine("prefs " + string.Join(" ", Engine.Prefs.Select(p => p.Key + "=" + p.Value)));
         Console.WriteLine("sounds " + (Engine.Played.Count == 0 ? "none" : string.Join(" ", Engine.Played)));

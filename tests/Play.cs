@@ -29,6 +29,11 @@ static class Play
         return output.Split("level ").Skip(1).Select(s => "level " + s).ToArray();
     }
 
-    /// <summary>The launch of a player past the tutorials: the cover has faded.</summary>
-    public const string Past = "CurrentLevel=1 HightLevel=1 IsFinger=1 IsTip=1";
+    /// <summary>Prefs of a player past the level 1 tutorial.</summary>
+    public const string Past = "CurrentLevel=1 HightLevel=1 IsFinger=1";
+
+    /// <summary>The README's winning session on the example level, short of its last click (BoxA/left):
+    /// the visible faces opened, the bombs marked, the puzzle turned half round, BoxB and BoxC solved.</summary>
+    public const string Solve = "wait 3; click BoxA/top; click BoxA/front; click BoxC/front; click bgLeft; click BoxB/top; click BoxC/right; "
+        + "wait 1; click FilletRight; wait 1; click FilletRight; wait 1; click BoxA/back; wait 1; click bgRight; click BoxB/back; click BoxC/back; wait 1";
 }
