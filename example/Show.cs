@@ -80,8 +80,9 @@ static class Show
             if (ui.optionGroup.activeSelf) up.Add("settings");
             if (ui.uiFinger != null && ui.uiFinger.activeSelf) up.Add("finger");
             if (ui.dotBG.activeSelf) up.Add("dotBG");
-            foreach (string overlay in new[] { "UICourse", "UITip1", "UITip2", "SceneWin", "SceneFail", "SceneCut", "spread" })
+            foreach (string overlay in new[] { "UICourse", "UITip1", "UITip2", "SceneWin", "SceneFail", "SceneCut" })
                 if (Program.Find(overlay + "(Clone)") != null) up.Add(overlay);
+            if (Program.Find("spread(Clone)")?.GetComponent<ParticleSystem>().isPlaying == true) up.Add("spread");
             Console.WriteLine("overlays " + (up.Count == 0 ? "none" : string.Join(" ", up)));
             Console.WriteLine("panel alpha {0:0.##} bombGroup y {1:0.#} changeClick y {2:0.#}", ui.optionGroup.GetComponent<UIPanel>().alpha,
                 ui.bombGroup.transform.localPosition.y, ui.changeClick.transform.localPosition.y);

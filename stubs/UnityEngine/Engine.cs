@@ -25,9 +25,11 @@ namespace UnityEngine
         public static GameObject[] Roots { get { return roots.ToArray(); } }
         public static readonly List<string> Played = new List<string>();
 
-        /// <summary>Starts a fresh world: no objects, scenes, prefabs, coroutines or pending input.</summary>
+        /// <summary>Starts a fresh world: no objects, scenes, prefabs, coroutines or pending input. The old
+        /// world's objects end without callbacks.</summary>
         public static void Reset()
         {
+            foreach (GameObject root in roots) End(root.GetComponentsInChildren<Transform>(true));
             roots = new List<GameObject>();
             pendingAwake = new List<MonoBehaviour>();
             coroutines = new List<Coroutine>();
@@ -226,6 +228,11 @@ namespace UnityEngine
                 if (mb.awoken) mb.Call("OnDestroy");
             if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
             roots.Remove(go);
+            End(all);
+        }
+
+        static void End(Transform[] all)
+        {
             foreach (Transform t in all)
             {
                 t.gameObject.destroyed = true;
