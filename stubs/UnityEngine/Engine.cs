@@ -14,7 +14,7 @@ namespace UnityEngine
         static int building;
         static List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
         static List<Coroutine> coroutines = new List<Coroutine>();
-        static List<(Object target, double due)> doomed = new List<(Object, double)>();
+        static List<(GameObject target, double due)> doomed = new List<(GameObject, double)>();
         static readonly Dictionary<int, (string name, Action build)> scenes = new Dictionary<int, (string, Action)>();
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         internal static int activeScene = -1;
@@ -33,7 +33,7 @@ namespace UnityEngine
             roots = new List<GameObject>();
             pendingAwake = new List<MonoBehaviour>();
             coroutines = new List<Coroutine>();
-            doomed = new List<(Object, double)>();
+            doomed = new List<(GameObject, double)>();
             scenes.Clear();
             prefabs.Clear();
             Played.Clear();
@@ -82,8 +82,6 @@ namespace UnityEngine
             throw new ArgumentException("Scene '" + name + "' is not in the build");
         }
 
-        internal static string SceneName(int buildIndex) { return scenes.TryGetValue(buildIndex, out var s) ? s.name : null; }
-
         public static void MouseDown(Vector3 screenPoint, int button) { Input.mousePosition = screenPoint; Input.down[button] = true; }
         public static void MouseUp(int button) { Input.up[button] = true; }
 
@@ -122,8 +120,7 @@ namespace UnityEngine
             {
                 if (d.due > time + 1e-6) continue;
                 doomed.Remove(d);
-                if (d.target is GameObject go) DestroyNow(go);
-                else DestroyComponent((Component)d.target);
+                DestroyNow(d.target);
             }
             Input.Clear();
         }
@@ -212,7 +209,7 @@ namespace UnityEngine
             if (!coroutines.Contains(co)) coroutines.Add(co);
         }
 
-        internal static void ScheduleDestroy(Object target, float t)
+        internal static void ScheduleDestroy(GameObject target, float t)
         {
             if (target == null) return;
             doomed.Add((target, time + t));
@@ -238,14 +235,6 @@ namespace UnityEngine
                 t.gameObject.destroyed = true;
                 foreach (Component c in t.gameObject.components) c.destroyed = true;
             }
-        }
-
-        static void DestroyComponent(Component c)
-        {
-            if (c.destroyed) return;
-            if (c is MonoBehaviour mb && mb.awoken) mb.Call("OnDestroy");
-            c.destroyed = true;
-            c.gameObject.components.Remove(c);
         }
 
         /// <summary>Copies a hierarchy as Instantiate does; its Awakes run once the copy is complete.</summary>

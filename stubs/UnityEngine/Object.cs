@@ -27,7 +27,7 @@ namespace UnityEngine
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && this == null; }
         public override int GetHashCode() { return base.GetHashCode(); }
 
-        public static void Destroy(Object obj, float t = 0f) { Engine.ScheduleDestroy(obj, t); }
+        public static void Destroy(Object obj, float t = 0f) { Engine.ScheduleDestroy((GameObject)obj, t); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target is Component c ? c.gameObject : target as GameObject;

@@ -7,14 +7,13 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex;
-        public string name;
     }
 
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) { Engine.RequestScene(Engine.SceneIndex(sceneName)); }
         public static void LoadScene(int sceneBuildIndex) { Engine.RequestScene(sceneBuildIndex); }
-        public static Scene GetActiveScene() { return new Scene { buildIndex = Engine.activeScene, name = Engine.SceneName(Engine.activeScene) }; }
+        public static Scene GetActiveScene() { return new Scene { buildIndex = Engine.activeScene }; }
     }
 }
 
