@@ -174,7 +174,7 @@ namespace UnityEngine
             foreach (FieldInfo f in mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 Type t = f.FieldType;
-                if (f.GetValue(mb) != null || f.IsNotSerialized) continue;
+                if (f.GetValue(mb) != null) continue;
                 if (t == typeof(string)) f.SetValue(mb, "");
                 else if (t.IsArray) f.SetValue(mb, Array.CreateInstance(t.GetElementType(), 0));
                 else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(mb, Activator.CreateInstance(t));
