@@ -30,8 +30,8 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t = 0f) { Engine.ScheduleDestroy((GameObject)obj, t); }
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target is Component c ? c.gameObject : target as GameObject;
-            if (go != null && go.transform.parent == null) go.keep = true;
+            GameObject go = (GameObject)target;
+            if (go.transform.parent == null) go.keep = true;
         }
 
         public static Object Instantiate(Object original) { return Engine.Clone((GameObject)original); }
