@@ -18,9 +18,9 @@ public class SoundMgr : MonoBehaviour {
 
     void Awake() {
         Instance = this;
-        StartCoroutine(PlayModelRotAudio (4, 0.15f));
         StartCoroutine(PlayBGMAudio());
         MuteCtrl(PlayerPrefs.GetInt("Voice", 0));                      // 设置静音
+        StartCoroutine(PlayModelRotAudio (4, 0.15f));
     }
     /// <summary>
     /// 播放背景音乐

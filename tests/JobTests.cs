@@ -187,6 +187,7 @@ public class JobTests
         Assert.Contains("Voice=1", show);
         string next = Play.Run("wait 3; show", Play.Past + " Voice=3")[0];
         Assert.Contains("music off effects off", next);
+        Assert.DoesNotContain("ModelRot", next);
     }
 
     [Fact]
