@@ -108,6 +108,12 @@ public static class Scenes
         gameBox.AddComponent<LevelCtrl>();
         Models.Add("GameBox");
         Puzzle(gameBox.transform);
+        foreach (string keys in new[] { "boxModel1", "boxModel2" })
+        {
+            GameObject model = Make(keys, gameBox.transform);
+            Make("model1", model.transform);
+            Make("model2", model.transform);
+        }
         foreach (string side in new[] { "bgLeft", "bgRight" })
         {
             GameObject bg = Make(side, root.transform);

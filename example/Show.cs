@@ -51,6 +51,8 @@ static class Show
                     face.faceColor == FaceColor.Orange ? "" : " " + face.faceColor, state, lit ? " lit" : "");
             }
             Console.WriteLine("boxes " + string.Join(" ", gameBox.GetComponentsInChildren<BoxMrg>().Select(b => b.name)));
+            Console.WriteLine("keys " + string.Join(" ", gameBox.GetComponentsInChildren<Transform>().Where(t => t.name.StartsWith("model"))
+                .Select(t => t.parent.name + "/" + t.name)));
         }
         foreach (string name in Scenes.Models)
         {

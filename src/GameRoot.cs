@@ -45,6 +45,7 @@ public class GameRoot : MonoBehaviour
         StartCoroutine(CheckLevelTip());
         StartCoroutine(CheckLevelFinger());
         StartCoroutine(UIMrg.Instance.DotAnim1());
+        ChangeMouseKey();
     }
     public void CameraDepthCtrl()
     {

@@ -224,6 +224,7 @@ public class UIMrg : MonoBehaviour
             mouseBtn.transform.Find("mode2").gameObject.SetActive(false);
             mouseState = 1;
         }
+        GameRoot.Instance.ChangeMouseKey();
         // Applies the hover highlight to the new mode's sprites right away, since the pointer is
         // still over the button.
         OnHoverMouse(null, true);

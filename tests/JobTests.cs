@@ -170,11 +170,13 @@ public class JobTests
     [Fact]
     public void TheMouseButtonTogglesItsPicturesHighlightsOnHoverAndKeepsTheChoice()
     {
-        string[] s = Play.Run("wait 3; ui settingBtn; wait 1; ui mouseBtn; show; hover mouseBtn off; show; hover mouseBtn on; show", Play.Past);
-        Assert.Contains("mouse mode1 alpha 0.862 (mouseState 1)", s[0]);
-        Assert.Contains("mouse mode1 alpha 0.47 ", s[1]);
-        Assert.Contains("mouse mode1 alpha 0.862 ", s[2]);
-        Assert.Contains("Mouse=1", s[2]);
+        string[] s = Play.Run("wait 3; show; ui settingBtn; wait 1; ui mouseBtn; show; hover mouseBtn off; show; hover mouseBtn on; show", Play.Past);
+        Assert.Contains("keys boxModel1/model2 boxModel2/model2\n", s[0]);
+        Assert.Contains("mouse mode1 alpha 0.862 (mouseState 1)", s[1]);
+        Assert.Contains("keys boxModel1/model1 boxModel2/model1\n", s[1]);
+        Assert.Contains("mouse mode1 alpha 0.47 ", s[2]);
+        Assert.Contains("mouse mode1 alpha 0.862 ", s[3]);
+        Assert.Contains("Mouse=1", s[3]);
         string next = Play.Run("wait 3; ui settingBtn; wait 1; show", Play.Past + " Mouse=1")[0];
         Assert.Contains("mouse mode1 alpha 0.47 (mouseState 1)", next);
     }
