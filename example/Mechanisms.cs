@@ -78,8 +78,9 @@ static class Mechanisms
 
     static void Build02(Transform root)
     {
-        MeshRenderer btn = Button("Btn02", root, -3, -32, 0);
-        SpecialBtn02 b = btn.gameObject.AddComponent<SpecialBtn02>();
+        // As in the levels, the coloured child takes the clicks and its parent holds the script.
+        MeshRenderer btn = Button("Btn02", Scenes.Make("Btn02Base", root, -3, -32, 0).transform, 0, 0, 0);
+        SpecialBtn02 b = btn.transform.parent.gameObject.AddComponent<SpecialBtn02>();
         b.btnColor = btn;
         Transform box = Scenes.Make("Group02", root, 1, -32, 0).transform;
         Transform[] groups = new Transform[5];
@@ -113,8 +114,8 @@ static class Mechanisms
 
     static void Build04(Transform root)
     {
-        MeshRenderer btn = Button("Btn04", root, -3, -48, 0);
-        SpecialBtn04 b = btn.gameObject.AddComponent<SpecialBtn04>();
+        MeshRenderer btn = Button("Btn04", Scenes.Make("Btn04Base", root, -3, -48, 0).transform, 0, 0, 0);
+        SpecialBtn04 b = btn.transform.parent.gameObject.AddComponent<SpecialBtn04>();
         b.btnColor = btn;
         Transform box = Scenes.Make("Group04", root, 1, -48, 0).transform;
         b.model1 = Model("Model04A", box, 0, 2, 0);

@@ -209,9 +209,7 @@ public class LevelCtrl : MonoBehaviour
                 {
                     if (surface.faceColor == tran.faceColor || tran.faceColor == FaceColor.Current)
                     {
-                        // Compares against this controller's object rather than the face itself,
-                        // so the face is not excluded by this check.
-                        if (surface.gameObject != gameObject)
+                        if (surface.gameObject != tran.gameObject)
                             bomb.Add(surface);
                     }
                 }
@@ -321,7 +319,7 @@ public class LevelCtrl : MonoBehaviour
                 {
                     if (surface.faceColor == surTran.faceColor || surTran.faceColor == FaceColor.Current)
                     {
-                        if (surface.gameObject != gameObject)
+                        if (surface.gameObject != surTran.gameObject)
                             surArray.Add(surface);
                     }
                 }
@@ -402,7 +400,7 @@ public class LevelCtrl : MonoBehaviour
 
                         if (Mathf.Abs(forDot) < 0.1f || Mathf.Abs(upDot) < 0.1f)
                         {
-                            if (surface.gameObject != gameObject)
+                            if (surface.gameObject != tran.gameObject)
                                 bomb.Add(surface);
                         }
                     }

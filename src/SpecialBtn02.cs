@@ -60,7 +60,7 @@ public class SpecialBtn02 : MonoBehaviour {
                 // btnColor, not to this object.
                 if (hit.transform.gameObject != btnColor.gameObject) { return; }//不是按钮颜色
                 if (Data.isModeRotating) { return; }
-                if (hit.collider.GetComponent<SpecialBtn02>())
+                if (hit.collider.GetComponentInParent<SpecialBtn02>())
                 {
                     if (Data.isWin)
                     {
@@ -70,7 +70,7 @@ public class SpecialBtn02 : MonoBehaviour {
                     {
                         return;
                     }
-                    hit.collider.GetComponent<SpecialBtn02>().BtnPress();
+                    hit.collider.GetComponentInParent<SpecialBtn02>().BtnPress();
                 }
             }
         }

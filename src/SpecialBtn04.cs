@@ -44,7 +44,7 @@ public class SpecialBtn04 : MonoBehaviour {
                 // The hit must be the coloured child, not this object.
                 if (hit.transform.gameObject != btnColor.gameObject) { return; }//不是按钮颜色
                 if (Data.isModeRotating) { return; }
-                if (hit.collider.GetComponent<SpecialBtn04>())
+                if (hit.collider.GetComponentInParent<SpecialBtn04>())
                 {
                     if (Data.isWin)
                     {
@@ -54,7 +54,7 @@ public class SpecialBtn04 : MonoBehaviour {
                     {
                         return;
                     }
-                    hit.collider.GetComponent<SpecialBtn04>().BtnPress();
+                    hit.collider.GetComponentInParent<SpecialBtn04>().BtnPress();
                 }
             }
         }

@@ -134,8 +134,8 @@ public class SpecialBtn05 : MonoBehaviour {
         if (!isTarget)
         {
             isTarget = true;
-            ChangeBtnColor(leftBtn, Data.gray, originalColor);
-            ChangeBtnColor(rightBtn, Data.gray, originalColor);
+            ChangeBtnColor(leftBtn, Data.gray, leftBtn.GetComponent<SpecialBtn05>().originalColor);
+            ChangeBtnColor(rightBtn, Data.gray, rightBtn.GetComponent<SpecialBtn05>().originalColor);
             float startModel1 = 0.5f;
             float finishModel1 = 1.5f;
             // This tween has no OnComplete; both run 0.75 s with the same ease, so the second
@@ -158,8 +158,8 @@ public class SpecialBtn05 : MonoBehaviour {
         else if (isTarget)
         {
             isTarget = false;
-            ChangeBtnColor(leftBtn, originalColor, Data.gray);
-            ChangeBtnColor(rightBtn, originalColor, Data.gray);
+            ChangeBtnColor(leftBtn, leftBtn.GetComponent<SpecialBtn05>().originalColor, Data.gray);
+            ChangeBtnColor(rightBtn, rightBtn.GetComponent<SpecialBtn05>().originalColor, Data.gray);
             float startModel1 = 1.5f;
             float finishModel1 = 0.5f;
             DOTween.To(() => { return startModel1; }, x => { startModel1 = x; }, finishModel1, 0.75f).SetEase(Ease.InOutQuint).OnUpdate(() =>

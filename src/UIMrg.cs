@@ -39,6 +39,7 @@ public class UIMrg : MonoBehaviour
     public int initBombNum; //记录前一次气泡数量;
 
     private Tween tween;
+    private Tween tensTween;
     private int currentDot;
 
     public List<UISprite> levelIcon = new List<UISprite>();
@@ -417,8 +418,9 @@ public class UIMrg : MonoBehaviour
         float time = 0.5f;
         if (isFirst)
             time = 1f;
-        // Kill(true) completes the running tween first, so its OnComplete stores the count it was
+        // Kill(true) completes the running roll first, so its OnComplete stores the count it was
         // showing in initBombNum and the new roll starts from that value.
+        tensTween.Kill(true);
         tween.Kill(true);
         int curBombNum = 0;
         //计算当前气泡数
@@ -434,14 +436,12 @@ public class UIMrg : MonoBehaviour
         // count of 23 moves num1 to OffsetY[2] and num2 to OffsetY[3]. A count of 100 or more
         // gives a tens index of 10, which needs OffsetY to hold at least 11 entries.
         float num1start = Data.OffsetY[initBombNum / 10], num1Finish = Data.OffsetY[curBombNum / 10];
-        tween = DOTween.To(() => num1start, x => num1start = x, num1Finish, time).SetEase(Ease.InOutExpo).OnUpdate(() =>
+        tensTween = DOTween.To(() => num1start, x => num1start = x, num1Finish, time).SetEase(Ease.InOutExpo).OnUpdate(() =>
         {
             num1.material.SetTextureOffset("_MainTex", new Vector2(-0.015f, num1start));
         });
 
         float num2start = Data.OffsetY[initBombNum % 10], num2Finish = Data.OffsetY[curBombNum % 10];
-        // Only this second tween is kept in the field, so the tens-digit tween is never killed on
-        // the next update and runs until it finishes by itself.
         tween = DOTween.To(() => num2start, x => num2start = x, num2Finish, time).SetEase(Ease.InOutExpo).OnUpdate(() =>
         {
             num2.material.SetTextureOffset("_MainTex", new Vector2(-0.015f, num2start));
@@ -571,7 +571,7 @@ public class UIMrg : MonoBehaviour
     public void ChangeSizeB()
     {
         float start = clickLeft.transform.localScale.y, finish = 1.3f;
-        tween = DOTween.To(() => start, x => start = x, finish, 0.2f).SetEase(Ease.InOutExpo).OnUpdate(() =>
+        Tween tween = DOTween.To(() => start, x => start = x, finish, 0.2f).SetEase(Ease.InOutExpo).OnUpdate(() =>
         {
             clickLeft.transform.localScale = new Vector3(start, start, start);
             // The right icon is mirrored, so it keeps a negative x scale.
@@ -588,7 +588,7 @@ public class UIMrg : MonoBehaviour
         float start = clickLeft.transform.localScale.y, finish = 1f;
         // Shows the icon for the current click mode before shrinking back to normal size.
         ChangeClickMode(Data.ClickMode);
-        tween = DOTween.To(() => start, x => start = x, finish, 0.2f).SetEase(Ease.InOutExpo).OnUpdate(() =>
+        Tween tween = DOTween.To(() => start, x => start = x, finish, 0.2f).SetEase(Ease.InOutExpo).OnUpdate(() =>
         {
             clickLeft.transform.localScale = new Vector3(start, start, start);
             clickRight.transform.localScale = new Vector3(-start, start, start);
@@ -598,9 +598,8 @@ public class UIMrg : MonoBehaviour
     public void ResetSize()
     {
         clickLeft.transform.localScale = Vector3.one;
-        // Sets the right icon to a positive x scale, which drops the mirroring that the size
-        // tweens apply.
-        clickRight.transform.localScale = Vector3.one;
+        // The right icon is mirrored, so it keeps a negative x scale.
+        clickRight.transform.localScale = new Vector3(-1, 1, 1);
     }
 
     public void ChangeClickMode(bool istrue)

@@ -35,8 +35,8 @@ public class RuleTests
         faces[box + "." + side] = num.transform.parent.GetComponent<Surface>();
     }
 
-    /// <summary>B's top is open and counts. A and C are beside B on x, D at x 3, E and F at z 1
-    /// beside A and C, G at z 2 and H at z -2. Every top but G's is a bomb, so are the fronts of
+    /// <summary>B's top is covered, as at level start, and counts. A and C are beside B on x, D at
+    /// x 3, E and F at z 1 beside A and C, G at z 2 and H at z -2. Every top but G's is a bomb, so are the fronts of
     /// A and B; B's back is Normal. An Arrow number gets the arrows listed (indices 0..3).</summary>
     Surface Square(FaceState state, string arrows, Action extra = null)
     {
@@ -58,7 +58,7 @@ public class RuleTests
             Face("A", "front", FaceState.Bomb);
             Face("B", "front", FaceState.Bomb);
             Face("B", "back", FaceState.Normal);
-            Face("B", "top", state, true);
+            Face("B", "top", state);
             if (extra != null)
             {
                 extra();
