@@ -418,7 +418,7 @@ public class UIMrg : MonoBehaviour
         float time = 0.5f;
         if (isFirst)
             time = 1f;
-        // Kill(true) completes the running roll first, so its OnComplete stores the count it was
+        // Kill(true) completes the running tween first, so its OnComplete stores the count it was
         // showing in initBombNum and the new roll starts from that value.
         tensTween.Kill(true);
         tween.Kill(true);
