@@ -10,9 +10,6 @@ public class GameRoot : MonoBehaviour
     public Surface[] allface;
     public static GameRoot Instance;
     Tween tween;
-    public GameRoot()
-    {
-    }
     void Start()
     {
         // Instance is assigned in Start rather than Awake, so Awake callers cannot use it yet.
@@ -120,7 +117,7 @@ public class GameRoot : MonoBehaviour
                 transform.Find("GameBox/boxModel1/model1").gameObject.SetActive(false);
                 transform.Find("GameBox/boxModel1/model2").gameObject.SetActive(true);
                 transform.Find("GameBox/boxModel2/model1").gameObject.SetActive(false);
-                Instance.transform.Find("GameBox/boxModel2/model2").gameObject.SetActive(true);
+                transform.Find("GameBox/boxModel2/model2").gameObject.SetActive(true);
             }
         }
     }
@@ -171,21 +168,21 @@ public class GameRoot : MonoBehaviour
     }
     public void CheckSelfNum()
     {                  //检测盒子并销毁  
-        List<BoxMrg> allBox = new List<BoxMrg>();
-        BoxMrg[] allboxem = transform.GetComponentsInChildren<BoxMrg>();
-        for (int i = 0; i < allboxem.Length; i++)
+        List<BoxMrg> doneBoxes = new List<BoxMrg>();
+        BoxMrg[] allBoxes = transform.GetComponentsInChildren<BoxMrg>();
+        for (int i = 0; i < allBoxes.Length; i++)
         {
-            if (CheckBox(allboxem[i]) == true)
+            if (CheckBox(allBoxes[i]) == true)
             {
-                allBox.Add(allboxem[i]);
+                doneBoxes.Add(allBoxes[i]);
             }
         }
-        for (int i = 0; i < allBox.Count; i++)
+        for (int i = 0; i < doneBoxes.Count; i++)
         {
             // The box is marked before the 0.45 second delay, so later checks do not queue it a
             // second time.
-            allBox[i].destroyed = true;
-            StartCoroutine(WaitTime(allBox[i]));
+            doneBoxes[i].destroyed = true;
+            StartCoroutine(WaitTime(doneBoxes[i]));
         }
     }
     public bool CheckBox(BoxMrg box)
