@@ -144,7 +144,7 @@ public class LevelCtrl : MonoBehaviour
         // Rounding the start angle keeps every turn a whole multiple of 90 from an exact angle.
         float start = Mathf.Round(transform.eulerAngles.y);
         // Turns 90 degrees without a SceneRot assigned and 180 with one.
-        int range = scenerot == default(SceneRot) ? 90 : 180;
+        int range = scenerot == null ? 90 : 180;
         float finish = dir == false ? Mathf.Round(start - range) : Mathf.Round(start + range);
         Tween rotTween = DOTween.To(() => start, x => start = x, finish, 0.75f).SetEase(ease).OnUpdate(() =>
         {
@@ -193,12 +193,12 @@ public class LevelCtrl : MonoBehaviour
     /// colour unless the face's colour is Current, and stores the counted faces for the hint
     /// highlight.
     /// </summary>
-    public int GetAround(Surface tran)
+    public int GetAround(Surface face)
     {
         int num = 0;
         List<Surface> bomb = new List<Surface>();
         //0.1为设定的宽度来区分前后面
-        Collider[] colliders = Physics.OverlapBox(tran.transform.position, new Vector3(0.1f, 0.6f, 0.6f), tran.transform.rotation);
+        Collider[] colliders = Physics.OverlapBox(face.transform.position, new Vector3(0.1f, 0.6f, 0.6f), face.transform.rotation);
         for (int i = 0; i < colliders.Length; i++)
         {
             if (colliders[i].GetComponent<Surface>() != null)
@@ -207,9 +207,9 @@ public class LevelCtrl : MonoBehaviour
                 //清除隐藏面
                 if (ClearHiddenSurfaces(surface.transform) && IsBackFace(surface.transform))
                 {
-                    if (surface.faceColor == tran.faceColor || tran.faceColor == FaceColor.Current)
+                    if (surface.faceColor == face.faceColor || face.faceColor == FaceColor.Current)
                     {
-                        if (surface.gameObject != tran.gameObject)
+                        if (surface.gameObject != face.gameObject)
                             bomb.Add(surface);
                     }
                 }
@@ -224,7 +224,7 @@ public class LevelCtrl : MonoBehaviour
                 num++;
             }
         }
-        tran.number.allSurface = bomb;
+        face.number.allSurface = bomb;
         return num;
     }
 
@@ -299,11 +299,11 @@ public class LevelCtrl : MonoBehaviour
     /// Collects visible faces in two long thin boxes crossing at the face, one along each in-plane
     /// axis up to 20 units out, that share this face's right vector.
     /// </summary>
-    public List<Surface> GetArrowBomb(Surface surTran)
+    public List<Surface> GetArrowBomb(Surface face)
     {
         //当前发射面为 transform，坐标   transform.position
-        Collider[] xcols = Physics.OverlapBox(surTran.transform.position, new Vector3(0.2f, 0.1f, 20), surTran.transform.rotation);
-        Collider[] ycols = Physics.OverlapBox(surTran.transform.position, new Vector3(0.2f, 20, 0.1f), surTran.transform.rotation);
+        Collider[] xcols = Physics.OverlapBox(face.transform.position, new Vector3(0.2f, 0.1f, 20), face.transform.rotation);
+        Collider[] ycols = Physics.OverlapBox(face.transform.position, new Vector3(0.2f, 20, 0.1f), face.transform.rotation);
         Collider[] xys = new Collider[xcols.Length + ycols.Length];
         xcols.CopyTo(xys, 0);
         // A face in both boxes is added twice and would then be counted twice.
@@ -315,11 +315,11 @@ public class LevelCtrl : MonoBehaviour
             {
                 Surface surface = xys[i].GetComponent<Surface>();
                 //清除隐藏面
-                if (ClearHiddenSurfaces(surface.transform) && IsBackFace(surface.transform) && VecDir(surTran.transform, xys[i].transform))
+                if (ClearHiddenSurfaces(surface.transform) && IsBackFace(surface.transform) && VecDir(face.transform, xys[i].transform))
                 {
-                    if (surface.faceColor == surTran.faceColor || surTran.faceColor == FaceColor.Current)
+                    if (surface.faceColor == face.faceColor || face.faceColor == FaceColor.Current)
                     {
-                        if (surface.gameObject != surTran.gameObject)
+                        if (surface.gameObject != face.gameObject)
                             surArray.Add(surface);
                     }
                 }
@@ -332,12 +332,12 @@ public class LevelCtrl : MonoBehaviour
     /// Counts only diagonal neighbours: both the forward and the up offsets must be clearly
     /// non-zero.
     /// </summary>
-    public int CheckNook(Surface tran)
+    public int CheckNook(Surface face)
     {
         int num = 0;
         List<Surface> bomb = new List<Surface>();
         //0.1为设定的宽度来区分前后面
-        Collider[] colliders = Physics.OverlapBox(tran.transform.position, new Vector3(0.1f, 0.6f, 0.6f), tran.transform.rotation);
+        Collider[] colliders = Physics.OverlapBox(face.transform.position, new Vector3(0.1f, 0.6f, 0.6f), face.transform.rotation);
         for (int i = 0; i < colliders.Length; i++)
         {
             if (colliders[i].GetComponent<Surface>() != null)
@@ -346,10 +346,10 @@ public class LevelCtrl : MonoBehaviour
                 //清除隐藏面
                 if (ClearHiddenSurfaces(surface.transform) && IsBackFace(surface.transform))
                 {
-                    if (surface.faceColor == tran.faceColor || tran.faceColor == FaceColor.Current)
+                    if (surface.faceColor == face.faceColor || face.faceColor == FaceColor.Current)
                     {
-                        float forDot = Tools.GetDot(tran.transform, surface.transform, "forward");
-                        float upDot = Tools.GetDot(tran.transform, surface.transform, "up");
+                        float forDot = Tools.GetDot(face.transform, surface.transform, "forward");
+                        float upDot = Tools.GetDot(face.transform, surface.transform, "up");
 
                         if (Mathf.Abs(forDot) > 0.1f && Mathf.Abs(upDot) > 0.1f)
                         {
@@ -369,7 +369,7 @@ public class LevelCtrl : MonoBehaviour
                 num++;
             }
         }
-        tran.number.allSurface = bomb;
+        face.number.allSurface = bomb;
         return num;
     }
 
@@ -377,13 +377,13 @@ public class LevelCtrl : MonoBehaviour
     /// Counts only the orthogonal neighbours: the forward or the up offset is about zero, which is
     /// the complement of CheckNook.
     /// </summary>
-    public int CheckCross(Surface tran)
+    public int CheckCross(Surface face)
     {
         int num = 0;
 
         List<Surface> bomb = new List<Surface>();
         //0.1为设定的宽度来区分前后面
-        Collider[] colliders = Physics.OverlapBox(tran.transform.position, new Vector3(0.1f, 0.6f, 0.6f), tran.transform.rotation);
+        Collider[] colliders = Physics.OverlapBox(face.transform.position, new Vector3(0.1f, 0.6f, 0.6f), face.transform.rotation);
         for (int i = 0; i < colliders.Length; i++)
         {
 
@@ -393,14 +393,14 @@ public class LevelCtrl : MonoBehaviour
 
                 if (ClearHiddenSurfaces(surface.transform) && IsBackFace(surface.transform))
                 {
-                    if (surface.faceColor == tran.faceColor || tran.faceColor == FaceColor.Current)
+                    if (surface.faceColor == face.faceColor || face.faceColor == FaceColor.Current)
                     {
-                        float forDot = Tools.GetDot(tran.transform, surface.transform, "forward");
-                        float upDot = Tools.GetDot(tran.transform, surface.transform, "up");
+                        float forDot = Tools.GetDot(face.transform, surface.transform, "forward");
+                        float upDot = Tools.GetDot(face.transform, surface.transform, "up");
 
                         if (Mathf.Abs(forDot) < 0.1f || Mathf.Abs(upDot) < 0.1f)
                         {
-                            if (surface.gameObject != tran.gameObject)
+                            if (surface.gameObject != face.gameObject)
                                 bomb.Add(surface);
                         }
                     }
@@ -417,7 +417,7 @@ public class LevelCtrl : MonoBehaviour
                 num++;
             }
         }
-        tran.number.allSurface = bomb;
+        face.number.allSurface = bomb;
         return num;
     }
 
