@@ -16,8 +16,8 @@ public class Global : MonoBehaviour {
         Data.FingerAnim = PlayerPrefs.GetInt("IsFinger", 0);
         Data.hightLevel = PlayerPrefs.GetInt("HightLevel", 1);
         Data.currentLevel = PlayerPrefs.GetInt("CurrentLevel", 1);
-        float height = UnityEngine.Screen.height;
-        float width = UnityEngine.Screen.width;
+        float height = Screen.height;
+        float width = Screen.width;
         // Height over width rounded to two places. For example, 2340/1080 gives 2.17, which scales
         // the per-level camera sizes.
         Data.scaling = float.Parse((height / width).ToString("f2"));

@@ -5,7 +5,7 @@ using UnityEngine;
 public class Num : MonoBehaviour
 {
     [HideInInspector]
-    public DG.Tweening.Tween tween;
+    public Tween tween;
     [HideInInspector]
     public List<Surface> allSurface;
     public int bombNum;
@@ -49,7 +49,7 @@ public class Num : MonoBehaviour
         float corrent = mesh.material.GetTextureOffset("_MainTex").x;
         // bombNum indexes Data.OffsetX, so it must stay within that table.
         float finish = Data.OffsetX[bombNum];
-        tween = DG.Tweening.DOTween.To(() => corrent, x => corrent = x, finish, 0.4f).SetEase(DG.Tweening.Ease.InOutExpo).OnUpdate(() =>
+        tween = DOTween.To(() => corrent, x => corrent = x, finish, 0.4f).SetEase(Ease.InOutExpo).OnUpdate(() =>
         {
             if (parent.isDestroy)
                 return;

@@ -169,7 +169,7 @@ public class SpecialBtn08 : MonoBehaviour
             {
                 model3.localPosition = new Vector3(model3.localPosition.x, -1, model3.localPosition.z);
             }
-        }).OnComplete(new TweenCallback(BtnPutUp));
+        }).OnComplete(BtnPutUp);
     }
 
     /// <summary>
@@ -262,7 +262,7 @@ public class SpecialBtn08 : MonoBehaviour
             {
                 model3.localPosition = new Vector3(model3.localPosition.x, 1, model3.localPosition.z);
             }
-        }).OnComplete(new TweenCallback(BtnPutUp));
+        }).OnComplete(BtnPutUp);
     }
 
     /// <summary>

@@ -201,7 +201,7 @@ public class Surface : MonoBehaviour
         Vector3 start = Vector3.one;
         Vector3 finish = Vector3.zero;
         DOTween.To(() => start, x => { start = x; }, finish, 0.1f).OnUpdate(() => { transform.localScale = start; }).SetEase(Ease.OutExpo)
-            .OnComplete(new TweenCallback(TweenEnlarge));
+            .OnComplete(TweenEnlarge);
     }
 
     /// <summary>

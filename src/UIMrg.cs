@@ -362,7 +362,7 @@ public class UIMrg : MonoBehaviour
     {
         if (Data.mouseDisable) return;
         SoundMgr.Instance.PlayUIAudio();
-        string levelNum = go.name.ToString();
+        string levelNum = go.name;
         GameObject cut = Instantiate(Resources.Load("Prefabs/Scene/SceneCut")) as GameObject;
         Tools.AddChlid(cut.transform, this.transform);
         // The icon's object name must be a plain integer level number; any other name makes
