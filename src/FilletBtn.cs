@@ -62,8 +62,7 @@ public class FilletBtn : MonoBehaviour
         btnColor.material.SetColor("_Color", Color.white);
 
         // Any btntype other than "Left" rotates in the other direction.
-        var isfangxiang = btntype == "Left" ? false : true;
-        LevelCtrl.Instance.Rotate(isfangxiang, this);
+        LevelCtrl.Instance.Rotate(btntype != "Left", this);
     }
     /// <summary>
     /// LevelCtrl is expected to call this when its rotation finishes; after that the faces are

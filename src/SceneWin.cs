@@ -85,10 +85,9 @@ public class SceneWin : MonoBehaviour
         if(Data.hightLevel == SceneManager.GetActiveScene().buildIndex && Data.hightLevel != 50) {
             Data.hightLevel++;
         }
-        GameObject newChildGameobject = go;
         // The renamed object is passed on to RightBtnFunc, which receives "false" as its name.
-        newChildGameobject.name = "false";
-        UIMrg.Instance.RightBtnFunc(newChildGameobject);
+        go.name = "false";
+        UIMrg.Instance.RightBtnFunc(go);
         Destroy(gameObject, 2);
     }
 }

@@ -43,8 +43,7 @@ public class Spread : MonoBehaviour {
 
     public void SetColorOver()
     {
-        ParticleSystem everything = child;
-        var col = everything.colorOverLifetime;
+        var col = child.colorOverLifetime;
         Gradient grad = new Gradient();
         // Both alpha keys are 1, so particles stay fully opaque while the color fades toward
         // white.

@@ -127,13 +127,13 @@ public class UIMrg : MonoBehaviour
         });
 
         Vector3 numstart = new Vector3(3, 5f, 0), numFinish = new Vector3(3, -110f, 0);
-        optionTween = DOTween.To(() => numstart, x => numstart = x, numFinish, 0.6f).SetEase(Ease.InOutCubic).OnUpdate(() =>
+        DOTween.To(() => numstart, x => numstart = x, numFinish, 0.6f).SetEase(Ease.InOutCubic).OnUpdate(() =>
         {
             bombGroup.transform.localPosition = numstart;
         });
 
         Vector3 mouseStart = new Vector3(0f, 0f, 0f), mouseFinish = new Vector3(0f, -115f, 0);
-        optionTween = DOTween.To(() => mouseStart, x => mouseStart = x, mouseFinish, 0.6f).SetEase(Ease.InOutCubic).OnUpdate(() =>
+        DOTween.To(() => mouseStart, x => mouseStart = x, mouseFinish, 0.6f).SetEase(Ease.InOutCubic).OnUpdate(() =>
         {
             changeClick.transform.localPosition = mouseStart;
         });
@@ -202,7 +202,7 @@ public class UIMrg : MonoBehaviour
         });
 
         Vector3 mouseStart = new Vector3(0f, -115f, 0f), mouseFinish = new Vector3(0, 0f, 0);
-        optionTween = DOTween.To(() => mouseStart, x => mouseStart = x, mouseFinish, 0.6f).SetEase(Ease.InOutCubic).OnUpdate(() =>
+        DOTween.To(() => mouseStart, x => mouseStart = x, mouseFinish, 0.6f).SetEase(Ease.InOutCubic).OnUpdate(() =>
         {
             changeClick.transform.localPosition = mouseStart;
         });
