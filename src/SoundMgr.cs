@@ -85,14 +85,14 @@ public class SoundMgr : MonoBehaviour {
 			int item = Random.Range (0, 7);
 			modelRotAudioList.Add(item);
 			while (modelRotAudioList.Count < value) {
-				bool b = true;
+				bool isNew = true;
 				int num = Random.Range (0, 7);
 				for (int i = 0; i < modelRotAudioList.Count; i++) {
 					if (modelRotAudioList [i] == num) {
-						b = false;
+						isNew = false;
 					}
 				}
-				if (b) {
+				if (isNew) {
 					modelRotAudioList.Add (num);	
 				}
 			}

@@ -602,10 +602,10 @@ public class UIMrg : MonoBehaviour
         clickRight.transform.localScale = new Vector3(-1, 1, 1);
     }
 
-    public void ChangeClickMode(bool istrue)
+    public void ChangeClickMode(bool isLeft)
     {
-        clickLeft.gameObject.SetActive(istrue);
-        clickRight.gameObject.SetActive(!istrue);
+        clickLeft.gameObject.SetActive(isLeft);
+        clickRight.gameObject.SetActive(!isLeft);
     }
 
     private IEnumerator NextRefreshGrid()
