@@ -230,9 +230,8 @@ public class LastLevel : MonoBehaviour
     public void RotFunction()
     {
         // Turns the model 180 degrees about the local x axis, on top of its current rotation.
-        Quaternion finishQuater = new Quaternion();
         Quaternion startQuater = transform.localRotation;
-        finishQuater = Quaternion.AngleAxis(180, Vector3.right) * transform.localRotation;
+        Quaternion finishQuater = Quaternion.AngleAxis(180, Vector3.right) * transform.localRotation;
 
         float start = 0f;
         float finish = 1f;
