@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>The rules the jobs rest on, at their edges, through the example.</summary>
+/// <summary>The rules the game's features rest on, at their edges, through the example.</summary>
 public class GameRuleTests
 {
     static string Level(string prefs, string commands)

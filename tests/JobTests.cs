@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>One test a job of shared/JOBS.md, through the example as a user plays it.</summary>
+/// <summary>One test a feature of the game, through the example as a user plays it.</summary>
 public class JobTests
 {
     [Fact]
