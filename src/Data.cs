@@ -31,7 +31,7 @@ public class Data : MonoBehaviour
     public static int tipAnim;
     public static int FingerAnim;
     public static int currentIndex;
-    public static int lastIndes;
+    public static int lastIndex;
     public static Camera mainCamera;
     public static Camera uiCamera;
     public static Light mistakeLight;

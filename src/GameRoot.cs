@@ -57,7 +57,7 @@ public class GameRoot : MonoBehaviour
         Data.isSize = false;
         // The sound index is re-rolled within 1 to 8 until it differs from the last level's, so
         // the same background track never plays twice in a row.
-        Data.lastIndes = Data.currentIndex;
+        Data.lastIndex = Data.currentIndex;
         Data.isSceneRotating = false;
         Data.isModeRotating = false;
         // The camera size is set here, so currentLevel must be a valid index into camSize.
@@ -65,7 +65,7 @@ public class GameRoot : MonoBehaviour
         do
         {
             Data.currentIndex = Random.Range(1, 9);
-        } while (Data.currentIndex == Data.lastIndes);
+        } while (Data.currentIndex == Data.lastIndex);
         SoundMgr.Instance.blendList.Clear();
         StartCoroutine(SoundMgr.Instance.PlayEffectAudio());
     }

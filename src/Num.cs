@@ -46,14 +46,14 @@ public class Num : MonoBehaviour
         // inside them a new tween starts while the old one may still be running.
         if (Data.currentLevel < 35 || Data.currentLevel > 39)
             tween.Kill(true);
-        float corrent = mesh.material.GetTextureOffset("_MainTex").x;
+        float current = mesh.material.GetTextureOffset("_MainTex").x;
         // bombNum indexes Data.OffsetX, so it must stay within that table.
         float finish = Data.OffsetX[bombNum];
-        tween = DOTween.To(() => corrent, x => corrent = x, finish, 0.4f).SetEase(Ease.InOutExpo).OnUpdate(() =>
+        tween = DOTween.To(() => current, x => current = x, finish, 0.4f).SetEase(Ease.InOutExpo).OnUpdate(() =>
         {
             if (parent.isDestroy)
                 return;
-            mesh.material.SetTextureOffset("_MainTex", new Vector2(corrent, -0.015f));
+            mesh.material.SetTextureOffset("_MainTex", new Vector2(current, -0.015f));
         });
     }
     #endregion

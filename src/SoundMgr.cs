@@ -69,7 +69,7 @@ public class SoundMgr : MonoBehaviour {
         // Plays through a spawned prefab parented under this object and destroyed after 5 s.
         GameObject go = Instantiate(Resources.Load("Prefabs/Sounds/Keys/Type1/" + index)) as GameObject;
         AudioSource source = go.GetComponent<AudioSource>();
-        Tools.AddChlid(source.transform, transform);          // 将音效设置为SoundsMgr的子物体
+        Tools.AddChild(source.transform, transform);          // 将音效设置为SoundsMgr的子物体
         source.Play ();
         Destroy(go, 5);
     }
@@ -108,7 +108,7 @@ public class SoundMgr : MonoBehaviour {
 		yield return 0;
 		GameObject obj = Instantiate(Resources.Load("Prefabs/Sounds/ModelRot/" + (index + 1))) as GameObject;
 		AudioSource audio = obj.GetComponent<AudioSource>();
-		Tools.AddChlid(audio.transform, transform);          // 将音效设置为SoundsMgr的子物体
+		Tools.AddChild(audio.transform, transform);          // 将音效设置为SoundsMgr的子物体
 		audio.Play ();
 		Destroy(obj, 5);
 	}
@@ -123,7 +123,7 @@ public class SoundMgr : MonoBehaviour {
         }
         GameObject go = Instantiate(Resources.Load("Prefabs/Sounds/" + name)) as GameObject;
         AudioSource source = go.GetComponent<AudioSource>(); 
-        Tools.AddChlid(source.transform, transform);          // 将音效设置为SoundsMgr的子物体
+        Tools.AddChild(source.transform, transform);          // 将音效设置为SoundsMgr的子物体
         source.Play ();
         // The win clip is kept for fading out later and lives 12 s instead of 5.
         if(name == "Win") {
@@ -162,13 +162,13 @@ public class SoundMgr : MonoBehaviour {
                     int value = Random.Range(1, range);
                     GameObject go = Instantiate(Resources.Load("Prefabs/Sounds/Keys/Type" + Data.currentIndex + "/" + value)) as GameObject;
                     AudioSource source = go.GetComponent<AudioSource>();
-                    Transform newTransform = Tools.AddChlid(source.transform, transform);                    // 将音效设置为SoundsMgr的子物体
+                    Transform newTransform = Tools.AddChild(source.transform, transform);                    // 将音效设置为SoundsMgr的子物体
                     Destroy(newTransform.gameObject, 3);
                     source.Play ();
                 } else if (!type) {
                     GameObject go = Instantiate(Resources.Load("Prefabs/Sounds/Wrong")) as GameObject;
                     AudioSource source = go.GetComponent<AudioSource>();
-                    Transform newTransform = Tools.AddChlid(source.transform, transform);                    // 将音效设置为SoundsMgr的子物体
+                    Transform newTransform = Tools.AddChild(source.transform, transform);                    // 将音效设置为SoundsMgr的子物体
                     Destroy(newTransform.gameObject, 3);
                     source.Play(); 
                 }

@@ -73,7 +73,7 @@ public class Tools : MonoBehaviour
     /// Resets local position and scale but keeps world rotation, since the parent is set without
     /// worldPositionStays false.
     /// </summary>
-    public static Transform AddChlid(Transform child, Transform parent)
+    public static Transform AddChild(Transform child, Transform parent)
     {
         child.parent = parent;
         child.transform.localPosition = Vector3.zero;

@@ -310,7 +310,7 @@ public class UIMrg : MonoBehaviour
             {
                 SoundMgr.Instance.PlayUIAudio();
                 GameObject cut = Instantiate(Resources.Load("Prefabs/Scene/SceneCut")) as GameObject;
-                Tools.AddChlid(cut.transform, this.transform);
+                Tools.AddChild(cut.transform, this.transform);
                 cut.GetComponent<SceneCut>().isNext = false;
                 // The transition object is destroyed after 2 s, so its scene change must start
                 // within that time.
@@ -321,7 +321,7 @@ public class UIMrg : MonoBehaviour
         {
             SoundMgr.Instance.PlayUIAudio();
             GameObject cut = Instantiate(Resources.Load("Prefabs/Scene/SceneCut")) as GameObject;
-            Tools.AddChlid(cut.transform, this.transform);
+            Tools.AddChild(cut.transform, this.transform);
             cut.GetComponent<SceneCut>().isNext = false;
             Destroy(cut, 2f);
         }
@@ -339,7 +339,7 @@ public class UIMrg : MonoBehaviour
             if (go.name != "false") //防止重复播放
                 SoundMgr.Instance.PlayUIAudio();
             GameObject cut = Instantiate(Resources.Load("Prefabs/Scene/SceneCut")) as GameObject;
-            Tools.AddChlid(cut.transform, this.transform);
+            Tools.AddChild(cut.transform, this.transform);
             cut.GetComponent<SceneCut>().isNext = true;
             Destroy(cut, 2f);
         }
@@ -350,7 +350,7 @@ public class UIMrg : MonoBehaviour
                 if (go.name != "false")
                     SoundMgr.Instance.PlayUIAudio();
                 GameObject cut = Instantiate(Resources.Load("Prefabs/Scene/SceneCut")) as GameObject;
-                Tools.AddChlid(cut.transform, this.transform);
+                Tools.AddChild(cut.transform, this.transform);
                 cut.GetComponent<SceneCut>().isNext = true;
                 Destroy(cut, 2f);
             }
@@ -364,7 +364,7 @@ public class UIMrg : MonoBehaviour
         SoundMgr.Instance.PlayUIAudio();
         string levelNum = go.name;
         GameObject cut = Instantiate(Resources.Load("Prefabs/Scene/SceneCut")) as GameObject;
-        Tools.AddChlid(cut.transform, this.transform);
+        Tools.AddChild(cut.transform, this.transform);
         // The icon's object name must be a plain integer level number; any other name makes
         // int.Parse throw.
         cut.GetComponent<SceneCut>().levelIndex = int.Parse(levelNum);
@@ -375,7 +375,7 @@ public class UIMrg : MonoBehaviour
     public void WinUI()
     {
         GameObject win = Instantiate(Resources.Load("Prefabs/Scene/SceneWin")) as GameObject;
-        Tools.AddChlid(win.transform, this.transform);
+        Tools.AddChild(win.transform, this.transform);
     }
 
     public void RefreshBar()
@@ -457,7 +457,7 @@ public class UIMrg : MonoBehaviour
     public void OnReloadScene()
     {
         GameObject sceneFail = Instantiate(Resources.Load("Prefabs/Scene/SceneFail")) as GameObject;
-        Tools.AddChlid(sceneFail.transform, this.transform);
+        Tools.AddChild(sceneFail.transform, this.transform);
     }
 
     public IEnumerator DotAnim1()
@@ -556,7 +556,7 @@ public class UIMrg : MonoBehaviour
         if (currentDot == 0) return;
         for (int i = 0; i < currentDot; i++)
         {
-            GameObject pb = Tools.AddChlid(Instantiate(dot).transform, grid.transform).gameObject;
+            GameObject pb = Tools.AddChild(Instantiate(dot).transform, grid.transform).gameObject;
             pb.transform.localPosition = Vector3.zero;
             pb.transform.localScale = Vector3.one;
             dotGroup.Add(pb.transform);
